@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 namespace SeqReadEntropy.Tests
@@ -9,9 +8,7 @@ namespace SeqReadEntropy.Tests
     [Fact]
     public void RecordsJoinUpperCaseAndEndAtBlankLineOrEmptyRecord()
     {
-      string path = Path.GetTempFileName();
-      File.WriteAllText(path, ">a\nac\ngT\n\nTTT\n>b\n>c\nGG\n");
-      FastaSeqReader reader = new FastaSeqReader(path);
+      FastaSeqReader reader = new FastaSeqReader(ProgramTests.TempFasta(">a\nac\ngT\n\nTTT\n>b\n>c\nGG\n"));
       List<Sequence> all = reader.GetAllSequence();
       reader.Close();
       // The blank line ends ">a" and becomes the next caption; ">b" has no bases, so ">c" is

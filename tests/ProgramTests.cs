@@ -31,7 +31,7 @@ namespace SeqReadEntropy.Tests
       return output.ToString();
     }
 
-    static string TempFasta(string text)
+    internal static string TempFasta(string text)
     {
       string path = Path.GetTempFileName();
       File.WriteAllText(path, text);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 namespace SeqReadEntropy.Tests
@@ -9,9 +8,7 @@ namespace SeqReadEntropy.Tests
   {
     static ReadEntCalculator Calculator(string fasta)
     {
-      string path = Path.GetTempFileName();
-      File.WriteAllText(path, fasta);
-      return new ReadEntCalculator(new List<string> { path });
+      return new ReadEntCalculator(new List<string> { ProgramTests.TempFasta(fasta) });
     }
 
     [Fact]
