@@ -51,6 +51,7 @@ namespace SeqReadEntropy
           {
             listBases.Add(seq.bases);
           }
+          reader.Close();
         }
         long totalLen = 0;
         foreach (string sq in listBases)
@@ -80,8 +81,8 @@ namespace SeqReadEntropy
       double entropy = reCalc.CalcEntropy(readLen, Entropy_exact_range);
       double dEntMax = reCalc.IdealEntropy(readLen);    //最大的可能的读取熵
       // Percent shortfall of the measured entropy from the ideal; dEntMax is 0 when there are no
-      // reads.
-      double percent = (dEntMax - entropy) / dEntMax * 100;
+      // reads or one, and then there is no shortfall.
+      double percent = dEntMax == 0 ? 0 : (dEntMax - entropy) / dEntMax * 100;
       long IDNum = reCalc.GetIDNum();     //不重复的读取序列个数
       long readNum = reCalc.GetReadNum();   //总的读取个数
 

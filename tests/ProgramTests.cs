@@ -69,9 +69,12 @@ namespace SeqReadEntropy.Tests
     public void RangeIsChosenFromInputSize()
     {
       // 5000 bases x 100000 x 2 strands reach 1,000,000,000: range 1; one base less stays at 0.
-      string output = Run(TempFasta(">big\n" + new string('A', 5000) + "\n"), "100000");
+      string big = TempFasta(">big\n" + new string('A', 5000) + "\n");
+      string output = Run(big, "100000");
       Assert.StartsWith("4 Clusters:0 1 2 3 ", output);
-      Assert.Contains("Entropy (0/0)of Length= 100000 = 0 = 0 = NaN%", output);
+      Assert.Contains("Entropy (0/0)of Length= 100000 = 0 = 0 = 0%", output);
+      // The size estimate closes its readers, so the file can be opened unshared again.
+      new FileStream(big, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
       output = Run(TempFasta(">small\n" + new string('A', 4999) + "\n"), "100000");
       Assert.DoesNotContain("Clusters", output);
     }
