@@ -114,8 +114,7 @@ namespace SeqReadEntropy
     {
       if (nReadNum == 0) return 0;
       double p = 1.0 / nReadNum;
-      double dEntropy = -Math.Log10(p);
-      return dEntropy;
+      return -Math.Log10(p);
     }
 
     public double dB(double h0, double hi)
@@ -147,7 +146,6 @@ namespace SeqReadEntropy
         // larger counts are kept one by one.
         foreach (KeyValuePair<string, int> kvp in dictRead)// 区分大样本和小样本
         {
-          string key = kvp.Key;
           int value = kvp.Value;
           if (value > 1000)
             bigSample.Add(value);
