@@ -72,7 +72,7 @@ namespace SeqReadEntropy
       for (int cIndex = 0; cIndex < seq.Length; ++cIndex)
       {
         // Undoes the +1 that CompactCharArray adds so no packed character is zero.
-        int c = (int)seq[cIndex] - 1;
+        int c = seq[cIndex] - 1;
         for (int part = 0x1000; part >= 1 && oIndex < nlen; ++oIndex)
         {
           /** 解压压缩的字符串*/
