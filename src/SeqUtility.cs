@@ -14,9 +14,9 @@ namespace SeqReadEntropy
     /// Reverses the string and swaps A/T and C/G; N and any other character stay as they are, so
     /// "ACGN" becomes "NCGT".
     /// </summary>
-    public static string ReverseComplement(string x)
+    public static string ReverseComplement(string seq)
     {
-      char[] bases = x.ToCharArray();
+      char[] bases = seq.ToCharArray();
       Array.Reverse(bases);
       for (int index = 0; index < bases.Length; ++index)
       {
